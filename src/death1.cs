@@ -115,6 +115,7 @@ public class death1 : MonoBehaviour {
 			gameOverUI.SetActive(false);			
 			firstDieUI.SetActive(true);			
 			PlayerPrefs.SetInt("firstDie", 1);
+			firstDie = 1;
 		}
 		else {
 			Application.LoadLevel("game");
@@ -127,6 +128,7 @@ public class death1 : MonoBehaviour {
 			gameOverUI.SetActive(false);
 			firstDieUI.SetActive(true);
 			PlayerPrefs.SetInt("firstDie", 1);
+			firstDie = 1;
 		}
 		else {
 			Application.LoadLevel("main");

@@ -102,6 +102,7 @@ public class death2 : MonoBehaviour {
 			gameOverUI.SetActive(false);			
 			firstDieUI.SetActive(true);			
 			PlayerPrefs.SetInt("firstDie", 1);
+			firstDie = 1;
 		}
 		else {
 			Application.LoadLevel("game");
@@ -114,6 +115,7 @@ public class death2 : MonoBehaviour {
 			gameOverUI.SetActive(false);
 			firstDieUI.SetActive(true);
 			PlayerPrefs.SetInt("firstDie", 1);
+			firstDie = 1;
 		}
 		else {
 			Application.LoadLevel("main");

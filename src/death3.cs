@@ -71,6 +71,7 @@ public class death3 : MonoBehaviour {
 			gameOverUI.SetActive(false);			
 			firstDieUI.SetActive(true);			
 			PlayerPrefs.SetInt("firstDie", 1);
+			firstDie = 1;
 		}
 		else {
 			Application.LoadLevel("game");
@@ -83,6 +84,7 @@ public class death3 : MonoBehaviour {
 			gameOverUI.SetActive(false);
 			firstDieUI.SetActive(true);
 			PlayerPrefs.SetInt("firstDie", 1);
+			firstDie = 1;
 		}
 		else {
 			Application.LoadLevel("main");

@@ -56,6 +56,7 @@ public class death4 : MonoBehaviour {
 			gameOverUI.SetActive(false);			
 			firstDieUI.SetActive(true);			
 			PlayerPrefs.SetInt("firstDie", 1);
+			firstDie = 1;
 		}
 		else {
 			Application.LoadLevel("game");
@@ -68,6 +69,7 @@ public class death4 : MonoBehaviour {
 			gameOverUI.SetActive(false);
 			firstDieUI.SetActive(true);
 			PlayerPrefs.SetInt("firstDie", 1);
+			firstDie = 1;
 		}
 		else {
 			Application.LoadLevel("main");
