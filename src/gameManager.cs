@@ -426,9 +426,14 @@ public class gameManager : MonoBehaviour {
 		if(!isPaused){
 		CheckMissions(money,safeMoney,bribed,totalBribed,killedNis,killedLanota,allPowers);
 		pause.SetActive(true);
+		// Shown slots are counted as in SetMissions, so an empty slot leaves no gap in the rows.
+		int missionCount=0;
 		for(int i=0;i<3;i++){
 			if(curMissions[i]>=0 && missions[curMissions[i]]>0){
-				pause.transform.GetChild(5+i).transform.GetChild(0).transform.GetChild(1).gameObject.SetActive(true);
+				pause.transform.GetChild(5+missionCount).transform.GetChild(0).transform.GetChild(1).gameObject.SetActive(true);
+			}
+			if(curMissions[i]>=0){
+				missionCount++;
 			}
 		}
 		// The previous scale is saved so Unpause restores it rather than forcing 1.

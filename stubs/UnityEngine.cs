@@ -37,10 +37,11 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         public string tag = "Untagged";
-        internal bool activeSelf = true, kept;
+        internal bool selfActive = true, kept;
         internal readonly List<Component> components = new List<Component>();
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
+        public bool activeSelf { get { return selfActive; } }
 
         public GameObject(string name)
         {
@@ -69,14 +70,14 @@ namespace UnityEngine
 
         public bool activeInHierarchy
         {
-            get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+            get { return selfActive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
         public void SetActive(bool value)
         {
-            if (activeSelf == value) return;
+            if (selfActive == value) return;
             bool was = activeInHierarchy;
-            activeSelf = value;
+            selfActive = value;
             if (was != activeInHierarchy) StandInEngine.Activate(this, this, value);
         }
 
