@@ -139,7 +139,7 @@ namespace UnityEngine
         IEnumerator InvokeLater(string method, float time)
         {
             yield return new WaitForSeconds(time);
-            StandInEngine.Message(this, method, new object[0]);
+            StandInEngine.Message(this, method);
         }
     }
 
