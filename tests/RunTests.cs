@@ -35,6 +35,15 @@ public class RunTests
         return GameObject.Find(name);
     }
 
+    /// <summary>The first vulture, once it has come within 7 of the camera and screamed.</summary>
+    static GameObject Screaming(float seconds)
+    {
+        GameObject vulture = RunUntil("Nis", seconds);
+        while (vulture.transform.position.x - Cam.position.x > 7) Do("run 0.04");
+        Do("run 0.04");
+        return vulture;
+    }
+
     static bool Tick(string panel, int row)
     {
         return Find(panel).transform.GetChild(row).GetChild(0).GetChild(1).gameObject.activeSelf;
@@ -467,9 +476,7 @@ public class RunTests
         Run();
         Do("run 50");
         Assert.Null(GameObject.Find("Nis"));
-        GameObject vulture = RunUntil("Nis", 60);
-        while (vulture.transform.position.x - Cam.position.x > 7) Do("run 0.04");
-        Do("run 0.04");
+        GameObject vulture = Screaming(60);
         Assert.Equal("nisman1", Sound(vulture));
         Assert.Equal(1, Pref("nismanIndex"));
         Do("send Nis OnMouseDown", "tap", "run 0.04");
@@ -485,9 +492,7 @@ public class RunTests
     public void Vulture_screams_cycle_through_three_clips()
     {
         Run("nismanIndex 2");
-        GameObject vulture = RunUntil("Nis", 120);
-        while (vulture.transform.position.x - Cam.position.x > 7) Do("run 0.04");
-        Do("run 0.04");
+        GameObject vulture = Screaming(120);
         Assert.Equal("nisman3", Sound(vulture));
         Assert.Equal(0, Pref("nismanIndex"));
     }
