@@ -38,7 +38,7 @@ public static class Host
                 case "run": Run(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
                 case "tap": StandInEngine.Press(KeyCode.Mouse0); break;
                 case "key": StandInEngine.Press((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
-                case "send": Find(w[1]).SendMessage(w[2], w.Length > 3 ? Argument(w[2], w[3]) : null); break;
+                case "send": Active(w[1]).SendMessage(w[2], w.Length > 3 ? Argument(w[2], w[3]) : null); break;
                 case "show": Console.WriteLine(Show(Find(w[1]))); break;
                 case "put": Find(w[1]).transform.position = new Vector3(Number(w[2]), Number(w[3]), Find(w[1]).transform.position.z); break;
                 case "prefs": foreach (var p in StandInEngine.Prefs.OrderBy(p => p.Key)) Console.WriteLine(p.Key + " = " + p.Value); break;
@@ -58,10 +58,25 @@ public static class Host
         for (int i = 0; i < Math.Round(seconds / Frame); i++) StandInEngine.Frame(Frame);
     }
 
-    /// <summary>An active object of that name, else an inactive one.</summary>
-    public static GameObject Find(string name)
+    /// <summary>An active object of that name, else an inactive one. A path (pause/mission1/panel)
+    /// walks children by name from an object of the first name, as GameObject.Find does.</summary>
+    public static GameObject Find(string path)
     {
-        return GameObject.Find(name) ?? StandInEngine.FindAny(name);
+        string[] names = path.Split('/');
+        GameObject g = GameObject.Find(names[0]) ?? StandInEngine.FindAny(names[0]);
+        for (int i = 1; g != null && i < names.Length; i++)
+        {
+            Transform t = g.transform;
+            g = Enumerable.Range(0, t.childCount).Select(c => t.GetChild(c).gameObject).FirstOrDefault(c => c.name == names[i]);
+        }
+        return g;
+    }
+
+    /// <summary>Only an object active in the scene can be pressed, tapped or touched.</summary>
+    static GameObject Active(string path)
+    {
+        GameObject g = Find(path);
+        return g != null && g.activeInHierarchy ? g : throw new ArgumentException("no active " + path);
     }
 
     /// <summary>A key may hold spaces ("Total Money"); the value is the last word.</summary>
@@ -77,7 +92,7 @@ public static class Host
     {
         double number;
         if (double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number)) return number;
-        GameObject other = Find(text);
+        GameObject other = Active(text);
         if (method == "OnTriggerEnter2D") return other.GetComponent<Collider2D>();
         if (method.StartsWith("OnCollision")) return new Collision2D(other);
         return other;
