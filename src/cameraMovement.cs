@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// On tk2dCamera. Scrolls the camera right at speed units per second and raises Time.timeScale
-/// slowly while the run goes on, so a stopped time (0) stays stopped.
+/// by acceleration times itself per second of play, so a stopped time (0) stays stopped.
 /// </summary>
 public class cameraMovement : MonoBehaviour {
 	public float speed = 3;
@@ -17,7 +17,7 @@ public class cameraMovement : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		transform.Translate(Vector3.right * speed * Time.deltaTime);
-		Time.timeScale *= 1 + acceleration * Time.deltaTime;
+		Time.timeScale += acceleration * Time.deltaTime;
 	}
 
 	public void Reborn (){

@@ -250,6 +250,7 @@ public class gameManager : MonoBehaviour {
 				isDelira=false;
 			}
 			if(isFrozen){
+				StopCoroutine("PenguinEnter");
 				Destroy(penguinChar);
 				Destroy(mySnow);
 				isFrozen=false;
@@ -338,7 +339,7 @@ public class gameManager : MonoBehaviour {
 			}
 		}
 		terrainGenerator.GetComponent<terrainGenerator>().FrozenPower();
-		StartCoroutine(PenguinEnter());
+		StartCoroutine("PenguinEnter");
 	}
 	
 	IEnumerator PenguinEnter(){

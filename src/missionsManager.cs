@@ -63,7 +63,11 @@ public class missionsManager : MonoBehaviour {
 	}
 	
 	public void Reset (){
-		int [] emptyMissions = new int[33];
+		// -1 is "not done" in every slot that gameManager and missions read.
+		int [] emptyMissions = new int[missionsNumber+1];
+		for (int i=0; i < emptyMissions.Length; i++){
+			emptyMissions[i] = -1;
+		}
 		PlayerPrefsX.SetIntArray("missionsCompleted", emptyMissions);
 	}
 }

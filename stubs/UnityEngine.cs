@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -133,6 +134,15 @@ namespace UnityEngine
         }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return StandInEngine.StartRoutine(gameObject, routine); }
+
+        /// <summary>Starts this script's coroutine method of that name; StopCoroutine(name) ends it.</summary>
+        public Coroutine StartCoroutine(string method)
+        {
+            var routine = (IEnumerator)GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null);
+            return StandInEngine.StartRoutine(gameObject, routine, this, method);
+        }
+
+        public void StopCoroutine(string method) { StandInEngine.StopRoutines(this, method); }
 
         public void Invoke(string method, float time) { StartCoroutine(InvokeLater(method, time)); }
 
@@ -331,6 +341,8 @@ namespace UnityEngine
     {
         internal IEnumerator routine;
         internal GameObject owner;
+        internal MonoBehaviour by;
+        internal string method;
         internal bool done;
         internal float waited;
         internal int frame;

@@ -133,10 +133,12 @@ public class MenuTests
             Assert.Equal(i == 0 || i == 3, row.GetChild(1).gameObject.activeInHierarchy);
         }
         Do("send missionsManager Reset");
-        Assert.Equal(new int[33], PlayerPrefsX.GetIntArray("missionsCompleted", -1, 34));
         Do("send missionsManager Back", "run 0.1");
         Assert.Equal("main", Scene);
         Assert.False(Active("disclaimer"));
+        Do("load game", "run 0.1");
+        for (int i = 0; i < 3; i++)
+            Assert.Equal(titles[i], Find("pause/mission" + (i + 1) + "/panel/title").GetComponent<tk2dTextMesh>().text);
     }
 
     [Fact]

@@ -81,9 +81,19 @@ public class RunTests
     }
 
     [Fact]
+    public void The_speed_up_stays_finite_over_a_long_run()
+    {
+        Run();
+        Do("run 300");
+        Assert.True(float.IsFinite(Cam.position.x));
+        Assert.InRange(Time.timeScale, 1, 5);
+    }
+
+    [Fact]
     public void Road_never_leaves_more_than_three_gaps_in_a_row()
     {
         Run();
+        Do("seed 1");
         var laid = new HashSet<float>();
         for (int i = 0; i < 1500; i++)
         {
@@ -400,6 +410,19 @@ public class RunTests
         Do("run 10");
         Assert.Null(GameObject.Find("Penguin"));
         Assert.Null(GameObject.Find("snow(Clone)"));
+    }
+
+    [Fact]
+    public void Revive_ends_the_frozen_power_and_a_new_one_keeps_its_penguin_20_seconds()
+    {
+        Run("death2 1", "power2 2");
+        Do("send gameManager FrozenPower", "run 0.5");
+        Do("put Kris " + (Cam.position.x - 3) + " -6.5", "run 0.04");
+        string said = Do("send gameManager Revive", "run 2", "send gameManager FrozenPower", "run 18");
+        Assert.NotNull(GameObject.Find("Penguin"));
+        said += Do("run 3");
+        Assert.Null(GameObject.Find("Penguin"));
+        Assert.DoesNotContain("Exception", said);
     }
 
     [Fact]
