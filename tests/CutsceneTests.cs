@@ -4,7 +4,6 @@ using static Play;
 
 public class CutsceneTests
 {
-    static string Text(string name) { return Find(name).GetComponent<tk2dTextMesh>().text; }
     static bool Flag(string name, string flag) { return Find(name).GetComponent<Animator>().GetBool(flag); }
     static string Sound(string name) { return Find(name).GetComponent<AudioSource>().lastPlayed; }
     static int[] Unlocks() { return PlayerPrefsX.GetIntArray("unlocks", 0, 20); }

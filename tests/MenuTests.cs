@@ -138,7 +138,7 @@ public class MenuTests
         Assert.False(Active("disclaimer"));
         Do("load game", "run 0.1");
         for (int i = 0; i < 3; i++)
-            Assert.Equal(titles[i], Find("pause/mission" + (i + 1) + "/panel/title").GetComponent<tk2dTextMesh>().text);
+            Assert.Equal(titles[i], Text("pause/mission" + (i + 1) + "/panel/title"));
     }
 
     [Fact]

@@ -28,6 +28,7 @@ static class Play
     }
 
     public static GameObject Find(string name) { return Host.Find(name); }
+    public static string Text(string name) { return Find(name).GetComponent<tk2dTextMesh>().text; }
     public static int Pref(string key) { return PlayerPrefs.GetInt(key); }
     public static string Scene { get { return Application.loadedLevelName; } }
 }

@@ -10,7 +10,6 @@ public class RunTests
     static Transform Cam { get { return Find("tk2dCamera").transform; } }
     static GameObject Kris { get { return GameObject.Find("Kris"); } }
     static Animator KrisBody { get { return Kris.transform.GetChild(0).GetComponent<Animator>(); } }
-    static string Text(string name) { return Find(name).GetComponent<tk2dTextMesh>().text; }
     static string Sound(GameObject g) { return g.GetComponent<AudioSource>().lastPlayed; }
     static int[] Stored() { return PlayerPrefsX.GetIntArray("missionsCompleted", -1, 34); }
 
