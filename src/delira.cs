@@ -90,11 +90,13 @@ public class delira : MonoBehaviour {
 		if (kris){
 			kris.GetComponent<kris>().DeliraExit();
 		}
-		// Throws if no "gameManager" exists when this is destroyed.
+		// The gameManager may also be gone on scene unload.
 		GameObject gm = GameObject.Find("gameManager");
-		gm.GetComponent<gameManager>().PowerOn();
-		gm.GetComponent<gameManager>().Unkill();
-		gm.GetComponent<gameManager>().DeliraDie();
+		if (gm){
+			gm.GetComponent<gameManager>().PowerOn();
+			gm.GetComponent<gameManager>().Unkill();
+			gm.GetComponent<gameManager>().DeliraDie();
+		}
 	}
 
 	/// <summary>

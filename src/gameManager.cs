@@ -103,8 +103,8 @@ public class gameManager : MonoBehaviour {
 			gamesWithoutAds++;
 			PlayerPrefs.SetInt("gamesWithoutAds",gamesWithoutAds);
 			Debug.Log("Games Without Ads: "+gamesWithoutAds);
-			// The ad shows only when the counter is exactly 5. WatchVideo also resets the counter.
-			if((Advertisement.isReady() && gamesWithoutAds==5)){
+			// The ad shows once the counter reaches 5. WatchVideo also resets the counter.
+			if((Advertisement.isReady() && gamesWithoutAds>=5)){
 				try{
 					ShowOptions options = new ShowOptions();
 		        	options.pause = true;
@@ -201,6 +201,7 @@ public class gameManager : MonoBehaviour {
 	public void Restart(){
 		SetGameUI(true);
 		gameOverUI.SetActive(false);
+		Time.timeScale=1;
 		Application.LoadLevel("game");
 	}
 	

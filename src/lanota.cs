@@ -30,8 +30,10 @@ public class lanota : MonoBehaviour {
 
 	//chequeamos si nos comimos a la lanota
 	void OnMouseDown () {
-		// Flags the player so this tap does not also jump.
-		kris.GetComponent<kris>().LanotaClicked();
+		// Flags the player so this tap does not also jump. The player is gone after a game over.
+		if (kris){
+			kris.GetComponent<kris>().LanotaClicked();
+		}
 		KillMe();
 	}
 

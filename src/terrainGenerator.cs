@@ -127,9 +127,9 @@ public class terrainGenerator : MonoBehaviour {
 			
 			moneyPool[i] = Instantiate(money, new Vector3(lastPosition + 11.5f, 0f, -1f), Quaternion.identity) as GameObject;
 			moneyPool[i].SetActive(false);
-		
-			Instantiate(vehicle, new Vector3(9f, -3.75f, 0f), Quaternion.identity);
 		}
+		
+		Instantiate(vehicle, new Vector3(9f, -3.75f, 0f), Quaternion.identity);
 		
 		GameObject forestreeObject = Instantiate(building, new Vector3(0f, -1.82f, 0f), Quaternion.identity) as GameObject;
 		// Parented to the camera so the background follows the view.
@@ -199,6 +199,8 @@ public class terrainGenerator : MonoBehaviour {
 					roadPool[lastRoadPooled].GetComponent<tk2dSprite>().SetSprite("roadBorder");
 			}
 			
+			gapRoad = true;
+			
 			// A fourth gap roll in a row places a base tile instead, so gaps are at most three
 			// slots (7.5 units).
 			if(gapCount > 2){
@@ -207,8 +209,6 @@ public class terrainGenerator : MonoBehaviour {
 			}
 			else
 				gapCount++;
-			
-			gapRoad = true;
 		}
 
 		// Vultures: after 60 s, 1 in 20 per tile at the high slot. After 120 s, 1 in 10 at either
@@ -270,8 +270,10 @@ public class terrainGenerator : MonoBehaviour {
 				else if(upRoad == true && height == 0){
 					// A raised tile after another raised tile also restyles that earlier tile so
 					// the two connect.
-					if(roadPool[lastRoadPooled].GetComponent<tk2dSprite>().CurrentSprite.name == "roadUpR")
+					if(roadPool[lastRoadPooled].GetComponent<tk2dSprite>().CurrentSprite.name == "roadUpR"){
 						roadPool[lastRoadPooled].GetComponent<tk2dSprite>().SetSprite("road");
+						roadPool[i].GetComponent<tk2dSprite>().SetSprite("roadUpR");
+					}
 					
 					else if(roadPool[lastRoadPooled].GetComponent<tk2dSprite>().CurrentSprite.name == "roadUp"){
 						roadPool[lastRoadPooled].GetComponent<tk2dSprite>().SetSprite("roadUpL");

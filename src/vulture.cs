@@ -45,7 +45,10 @@ public class vulture : MonoBehaviour {
 	}
 	
 	private void OnMouseDown () {
-		kris.GetComponent<kris>().VultureClicked();
+		// The player is gone after a game over.
+		if (kris){
+			kris.GetComponent<kris>().VultureClicked();
+		}
 		KillMe();
 	}
 

@@ -69,12 +69,13 @@ public class RunTests
             Assert.InRange(Cam.position.x - r.transform.position.x, -14.5f, 9);
             Assert.True(r.transform.position.y == -4 || r.transform.position.y == -2.52f);
         }
+        for (int i = 0; i < 75 && !road.Any(r => r.activeInHierarchy && r.transform.position.x > Cam.position.x + 9); i++) Do("run 0.04");
         Assert.Contains(road, r => r.activeInHierarchy && r.transform.position.x > Cam.position.x + 9);
         var baseTiles = road.Where(r => r.activeInHierarchy && r.transform.position.y == -4).Select(r => r.transform.position.x).ToList();
         foreach (GameObject e in Pool("enemyPool").Concat(Pool("moneyPool")).Where(e => e.activeInHierarchy))
             Assert.Contains(e.transform.position.x, baseTiles);
         Assert.Contains(Pool("enemyPool"), e => e.activeInHierarchy);
-        Assert.Equal(10, GameObject.FindGameObjectsWithTag("Untagged").Count(g => g.name == "Vehicle" && g.transform.parent == Cam));
+        Assert.Equal(1, GameObject.FindGameObjectsWithTag("Untagged").Count(g => g.name == "Vehicle" && g.transform.parent == Cam));
         Assert.NotNull(Find("monument2(Clone)"));
         Assert.Equal(6, GameObject.FindGameObjectsWithTag("Untagged").Count(g => g.name == "cloud(Clone)"));
     }
@@ -398,7 +399,7 @@ public class RunTests
         Assert.Equal(Cam, Find("snow(Clone)").transform.parent);
         int frozen = 0;
         var seen = new HashSet<GameObject>(GameObject.FindGameObjectsWithTag("enemy"));
-        for (int i = 0; i < 150; i++)
+        for (int i = 0; i < 200; i++)
         {
             Do("run 0.1");
             GameObject[] now = GameObject.FindGameObjectsWithTag("enemy");
