@@ -68,9 +68,7 @@ public class gameManager : MonoBehaviour {
 		try {
 	            // Each entry is -1 until done, then 1. Index 33 is kept so the array has 34
 	            // entries.
-	            missions = new int[totalMissions+1];
 	            missions= PlayerPrefsX.GetIntArray("missionsCompleted",-1,totalMissions+1);
-				missionsTitles=new string[totalMissions+1];
 				missionsTitles=GetComponent<missions>().GetTitles();
 				SetMissions();
 	        } catch {
@@ -167,8 +165,7 @@ public class gameManager : MonoBehaviour {
 		}else{
 			PlayerPrefs.SetInt("death"+deathType,1);
 			PlayerPrefs.SetInt("newUnlock",1);
-			int[] unlocks;
-				unlocks=PlayerPrefsX.GetIntArray("unlocks",0,20);
+			int[] unlocks=PlayerPrefsX.GetIntArray("unlocks",0,20);
 			unlocks[deathType]=1;
 			PlayerPrefsX.SetIntArray("unlocks",unlocks);
 			StartCoroutine(LoadGOScene(deathType));

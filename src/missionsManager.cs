@@ -30,8 +30,7 @@ public class missionsManager : MonoBehaviour {
 	
 	void ShowMissions () {
 		//instanciamos las misiones
-		string[] thisMissions = new string[missionsNumber];
-		thisMissions = GetComponent<missions>().GetTitles();
+		string[] thisMissions = GetComponent<missions>().GetTitles();
 		for (int i=0; i < missionsNumber; i++){
 			// Rows are stacked 1 unit apart from y 2.4, so mission 32 sits at y -29.6.
 			GameObject myMission = Instantiate(missionPrefab,new Vector3(-4.56f,2.4f-1.0f*i,-1f),Quaternion.identity) as GameObject;
@@ -41,8 +40,7 @@ public class missionsManager : MonoBehaviour {
 			
 			
 			//prendemos si estan completadas
-			int [] allMissions = new int[33];
-			allMissions = PlayerPrefsX.GetIntArray("missionsCompleted",-1,34);
+			int [] allMissions = PlayerPrefsX.GetIntArray("missionsCompleted",-1,34);
 			
 			// The check mark shows only for stored values above 0, so both the -1 default and 0
 			// stay unmarked.

@@ -29,7 +29,7 @@ public class vehicle : MonoBehaviour {
 	}
 
 	private void Update(){
-		newPosition = new Vector3(transform.position.x + Time.deltaTime * (float)speed, transform.position.y, transform.position.z);
+		newPosition = new Vector3(transform.position.x + Time.deltaTime * speed, transform.position.y, transform.position.z);
 		transform.position = newPosition;
 		
 		// Off screen, the car clones itself at +9 and is destroyed. canCreate stops a second clone
