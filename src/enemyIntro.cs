@@ -38,9 +38,9 @@ public class enemyIntro : MonoBehaviour {
 
 		// Integer 1 becomes a float here, so order 1 waits 1 second and order 4 waits 0.25; an
 		// order of 0 gives infinity and never wakes.
-		float randomStart = 1f/startOrder;
+		float startDelay = 1f/startOrder;
 
-		StartCoroutine(StartMoving(randomStart));
+		StartCoroutine(StartMoving(startDelay));
 	}
 
 	IEnumerator StartMoving(float awake)

@@ -384,9 +384,9 @@ public class gameManager : MonoBehaviour {
 				enemy.GetComponent<enemy>().Killed();
 			}
 		}
-		GameObject[] idTag=GameObject.FindGameObjectsWithTag("vulture");
-		if(idTag.Length>0){					
-			foreach(GameObject vulture in idTag){
+		GameObject[] vultures=GameObject.FindGameObjectsWithTag("vulture");
+		if(vultures.Length>0){					
+			foreach(GameObject vulture in vultures){
 				vulture.GetComponent<vulture>().Killed();
 			}
 		}
@@ -399,9 +399,9 @@ public class gameManager : MonoBehaviour {
 				enemy.GetComponent<enemy>().Unkill();
 			}
 		}
-		GameObject[] idTag=GameObject.FindGameObjectsWithTag("vulture");
-		if(idTag.Length>0){					
-			foreach(GameObject vulture in idTag){
+		GameObject[] vultures=GameObject.FindGameObjectsWithTag("vulture");
+		if(vultures.Length>0){					
+			foreach(GameObject vulture in vultures){
 				vulture.GetComponent<vulture>().Unkill();
 			}
 		}

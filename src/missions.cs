@@ -229,14 +229,14 @@ public class missions : MonoBehaviour {
 			}
 			break;
 		case 32:
-			int temp = 0;
+			int usedPowers = 0;
 			// Only powers 0 to 3 count, and all four must be above 0 in allPowers.
 			for (int i=0; i<4; i++){//el ultimo no lo chequea porque es el poder sorpresa
 				if (allPowers[i] > 0){
-					temp ++;
+					usedPowers ++;
 				}
 			}
-			if (temp == 4){//chequeamos que todos los poderes se hayan utilizado
+			if (usedPowers == 4){//chequeamos que todos los poderes se hayan utilizado
 				return true;
 			}
 			break;

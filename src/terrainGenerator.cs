@@ -131,9 +131,9 @@ public class terrainGenerator : MonoBehaviour {
 		
 		Instantiate(vehicle, new Vector3(9f, -3.75f, 0f), Quaternion.identity);
 		
-		GameObject forestreeObject = Instantiate(building, new Vector3(0f, -1.82f, 0f), Quaternion.identity) as GameObject;
+		GameObject buildingObj = Instantiate(building, new Vector3(0f, -1.82f, 0f), Quaternion.identity) as GameObject;
 		// Parented to the camera so the background follows the view.
-		forestreeObject.transform.parent = mainCam.transform;
+		buildingObj.transform.parent = mainCam.transform;
 		
 
 		// monumentId is 0 here; CreateMonument increments before indexing.
@@ -382,8 +382,8 @@ public class terrainGenerator : MonoBehaviour {
 		monumentId++;
 		
 		if(monumentId < monuments.Length) {
-			GameObject forestreeObject = Instantiate(monuments[monumentId], new Vector3(transform.position.x + 15f, -3.7f, 0), Quaternion.identity) as GameObject;
-			forestreeObject.GetComponent<monument>().SetCam(mainCam);
+			GameObject monumentObj = Instantiate(monuments[monumentId], new Vector3(transform.position.x + 15f, -3.7f, 0), Quaternion.identity) as GameObject;
+			monumentObj.GetComponent<monument>().SetCam(mainCam);
 		}
 	}
 }

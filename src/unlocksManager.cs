@@ -43,9 +43,9 @@ public class unlocksManager : MonoBehaviour {
     private void ShowUnlocks(){
         // Reads 20 entries, defaulting to 0. Only the first six map to children of Content, so it
         // needs at least six.
-        int[] u =  PlayerPrefsX.GetIntArray("unlocks", 0, 20);
+        int[] unlocks =  PlayerPrefsX.GetIntArray("unlocks", 0, 20);
         for(int i=0; i<6; i++)
-            if(u[i] == 1){
+            if(unlocks[i] == 1){
                 content.transform.GetChild(i).transform.GetChild(0).GetComponent<tk2dSlicedSprite>().SetSprite("panelPowerUps");
                 content.transform.GetChild(i).transform.GetChild(1).GetComponent<tk2dTextMesh>().color = new Vector4(1f, 1f, 1f, 1f);
 				content.transform.GetChild(i).GetComponent<unlock>().Unlock();
