@@ -9,7 +9,7 @@ public class CutsceneTests
     static int[] Unlocks() { return PlayerPrefsX.GetIntArray("unlocks", 0, 20); }
 
     [Fact]
-    public void J6_intro_speech_then_riot_then_game()
+    public void intro_speech_then_riot_then_game()
     {
         Start("intro", "newUnlock 0");
         Do("run 0.1");
@@ -49,7 +49,7 @@ public class CutsceneTests
     [InlineData("death2", 21f)]
     [InlineData("death3", 30.5f)]
     [InlineData("death4", 10f)]
-    public void J17_death_scene_plays_to_its_panel_and_leaves_by_its_buttons(string scene, float panel)
+    public void death_scene_plays_to_its_panel_and_leaves_by_its_buttons(string scene, float panel)
     {
         Start(scene, "Total Money 7");
         Do("run " + (panel - 0.2f));
@@ -72,7 +72,7 @@ public class CutsceneTests
     }
 
     [Fact]
-    public void J17_death1_hits_then_the_enemy_wins()
+    public void death1_hits_then_the_enemy_wins()
     {
         Start("death1");
         Do("run 1.6");
@@ -86,7 +86,7 @@ public class CutsceneTests
     }
 
     [Fact]
-    public void J17_death2_party()
+    public void death2_party()
     {
         Start("death2");
         Do("run 3.1");
@@ -102,7 +102,7 @@ public class CutsceneTests
     }
 
     [Fact]
-    public void J17_death3_dialogue_turns_the_bubble_to_each_speaker()
+    public void death3_dialogue_turns_the_bubble_to_each_speaker()
     {
         Start("death3");
         tk2dSlicedSprite bubble = null;
@@ -124,7 +124,7 @@ public class CutsceneTests
     }
 
     [Fact]
-    public void J17_death4_one_line()
+    public void death4_one_line()
     {
         Start("death4");
         Do("run 1.1");
@@ -136,7 +136,7 @@ public class CutsceneTests
     }
 
     [Fact]
-    public void J19_win_dialogue_then_back_button()
+    public void win_dialogue_then_back_button()
     {
         Start("win", "newUnlock 0");
         Do("run 0.1");

@@ -11,7 +11,7 @@ public class MenuTests
     static bool Active(string name) { return Find(name).activeInHierarchy; }
 
     [Fact]
-    public void J1_disclaimer_loads_main_after_3_seconds()
+    public void disclaimer_loads_main_after_3_seconds()
     {
         Host.Start("disclaimer");
         Do("run 2.9");
@@ -21,7 +21,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J2_main_menu_opens_with_the_disclaimer_the_first_time()
+    public void main_menu_opens_with_the_disclaimer_the_first_time()
     {
         Start("main", "newUnlock 0");
         string output = Do("run 5", "load main", "run 5");
@@ -39,7 +39,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J2_back_from_a_screen_skips_the_disclaimer_and_a_new_unlock_shows_the_mark()
+    public void back_from_a_screen_skips_the_disclaimer_and_a_new_unlock_shows_the_mark()
     {
         Start("main", "init 1", "newUnlock 1");
         Do("run 2");
@@ -57,7 +57,7 @@ public class MenuTests
     [InlineData("Unlocks", "1", "unlocks")]
     [InlineData("Team", "1", "team")]
     [InlineData("Config", "1", "config")]
-    public void J3_menu_buttons_load_their_scene(string button, string firstTime, string scene)
+    public void menu_buttons_load_their_scene(string button, string firstTime, string scene)
     {
         Start("main", "firstTime " + firstTime);
         Do("run 0.1", "send mainMenu " + button, "run 0.1");
@@ -65,7 +65,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J4_escape_asks_before_quitting()
+    public void escape_asks_before_quitting()
     {
         Start("main");
         Do("run 1", "key Escape", "run 0.1");
@@ -80,7 +80,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J5_instructions_step_through_the_slides()
+    public void instructions_step_through_the_slides()
     {
         Start("instructions");
         Do("run 0.1");
@@ -118,7 +118,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J16_missions_screen_lists_33_missions_and_ticks_the_done_ones()
+    public void missions_screen_lists_33_missions_and_ticks_the_done_ones()
     {
         Start("missions", "missionsCompleted 1,0,-1,2" + string.Concat(Enumerable.Repeat(",-1", 30)));
         Do("run 2");
@@ -142,7 +142,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J20_unlocks_gallery_plays_unlocked_entries_after_an_ad()
+    public void unlocks_gallery_plays_unlocked_entries_after_an_ad()
     {
         Start("unlocks", "unlocks 1,0,1,0,0,1", "newUnlock 1");
         Do("run 2");
@@ -175,7 +175,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J21_team_credits_slide_in_pairs()
+    public void team_credits_slide_in_pairs()
     {
         Start("team");
         Do("run 1.65");
@@ -189,7 +189,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J22_config_resets_the_game()
+    public void config_resets_the_game()
     {
         Start("config", "Total Money 5000", "power1 3", "firstTime 1");
         Do("run 0.1", "send configManager ResetGame");

@@ -54,7 +54,7 @@ public class RunTests
     }
 
     [Fact]
-    public void J7_the_camera_scrolls_and_lays_the_road_ahead()
+    public void the_camera_scrolls_and_lays_the_road_ahead()
     {
         Run();
         Do("run 20");
@@ -112,7 +112,7 @@ public class RunTests
     }
 
     [Fact]
-    public void J8_tap_jumps_and_a_second_tap_jumps_again()
+    public void tap_jumps_and_a_second_tap_jumps_again()
     {
         Run();
         Do("tap", "run 0.04");
@@ -133,7 +133,7 @@ public class RunTests
     }
 
     [Fact]
-    public void J8_Delira_copies_the_jump_where_Kris_took_it()
+    public void Delira_copies_the_jump_where_Kris_took_it()
     {
         Run();
         Do("send gameManager KillPower", "run 0.1", "tap", "run 0.04");
@@ -147,7 +147,7 @@ public class RunTests
     }
 
     [Fact]
-    public void J9_money_bribes_and_the_last_coin()
+    public void money_bribes_and_the_last_coin()
     {
         Run("death1 1");
         GameObject coin = RunUntil("Money");
@@ -174,7 +174,7 @@ public class RunTests
     }
 
     [Fact]
-    public void J9_a_frozen_enemy_leaves_ice_and_costs_nothing()
+    public void a_frozen_enemy_leaves_ice_and_costs_nothing()
     {
         Run();
         GameObject enemy = RunUntil("Enemy");
@@ -186,7 +186,7 @@ public class RunTests
     }
 
     [Fact]
-    public void J9_ninety_coins_win_the_game()
+    public void ninety_coins_win_the_game()
     {
         Run();
         Do("send gameManager AddMoney 87", "run 0.1");
@@ -201,7 +201,7 @@ public class RunTests
     [InlineData(2)]
     [InlineData(3)]
     [InlineData(4)]
-    public void J10_the_first_death_of_a_type_plays_its_scene(int type)
+    public void the_first_death_of_a_type_plays_its_scene(int type)
     {
         Run("Total Money 10", "safeMoney 1");
         switch (type)
@@ -225,7 +225,7 @@ public class RunTests
     }
 
     [Fact]
-    public void J10_a_later_death_of_that_type_shows_the_panel()
+    public void a_later_death_of_that_type_shows_the_panel()
     {
         Run("death2 1");
         Do("put Kris " + (Cam.position.x - 3) + " -6.5", "run 0.04");
@@ -238,7 +238,7 @@ public class RunTests
     }
 
     [Fact]
-    public void J11_revive_once_then_restart_or_leave()
+    public void revive_once_then_restart_or_leave()
     {
         Run("death2 1", "Total Money 10", "power2 1", "power3 1");
         RunUntil("Enemy");
@@ -269,7 +269,7 @@ public class RunTests
     }
 
     [Fact]
-    public void J12_pause_stops_time_and_unpause_restores_its_scale()
+    public void pause_stops_time_and_unpause_restores_its_scale()
     {
         Run();
         Do("run 10");
@@ -287,7 +287,7 @@ public class RunTests
     }
 
     [Fact]
-    public void J13_a_current_mission_done_in_the_run_pays_once()
+    public void a_current_mission_done_in_the_run_pays_once()
     {
         Run("Total Money 10");
         string[] titles = Find("gameManager").GetComponent<missions>().GetTitles();
@@ -355,7 +355,7 @@ public class RunTests
     }
 
     [Fact]
-    public void J14_justice_shows_the_scale_and_sets_time_back_to_1()
+    public void justice_shows_the_scale_and_sets_time_back_to_1()
     {
         Run("power0 2");
         Do("run 20");
@@ -372,7 +372,7 @@ public class RunTests
     }
 
     [Fact]
-    public void J14_ghost_flies_Kris_with_Nestor_for_ghostTime()
+    public void ghost_flies_Kris_with_Nestor_for_ghostTime()
     {
         Run("power1 1");
         Do("put Kris " + (Cam.position.x - 3) + " -1.5", "send gameManager GhostPower", "run 1");
@@ -389,7 +389,7 @@ public class RunTests
     }
 
     [Fact]
-    public void J14_frozen_freezes_the_enemies_for_20_seconds()
+    public void frozen_freezes_the_enemies_for_20_seconds()
     {
         Run();
         GameObject first = RunUntil("Enemy");
@@ -426,7 +426,7 @@ public class RunTests
     }
 
     [Fact]
-    public void J14_kill_brings_Delira_who_shoots_the_next_five_and_leaves()
+    public void kill_brings_Delira_who_shoots_the_next_five_and_leaves()
     {
         Run("power3 1");
         Do("send gameManager KillPower", "run 0.5");
@@ -465,7 +465,7 @@ public class RunTests
     }
 
     [Fact]
-    public void J14_a_briefcase_adds_the_first_power_at_0_and_VIP_fills_all()
+    public void a_briefcase_adds_the_first_power_at_0_and_VIP_fills_all()
     {
         Run("power0 3", "power1 0", "power2 1", "power3 0");
         Assert.False(Find("btnGhost").activeInHierarchy);
@@ -494,7 +494,7 @@ public class RunTests
     }
 
     [Fact]
-    public void J15_vultures_from_60_seconds_and_taps_on_them()
+    public void vultures_from_60_seconds_and_taps_on_them()
     {
         Run();
         Do("run 50");
@@ -521,7 +521,7 @@ public class RunTests
     }
 
     [Fact]
-    public void J15_Lanota_every_30_seconds_and_a_tap_removes_it_without_a_jump()
+    public void Lanota_every_30_seconds_and_a_tap_removes_it_without_a_jump()
     {
         Run();
         Do("run 27");

@@ -9,7 +9,7 @@ public class StoreTests
     static int Controllers() { return GameObject.FindGameObjectsWithTag("Untagged").Count(g => g.name == "storeController"); }
 
     [Fact]
-    public void J18_share_from_a_death_scene_logs_in_posts_and_pays_once()
+    public void share_from_a_death_scene_logs_in_posts_and_pays_once()
     {
         Start("main", "Total Money 5");
         Do("run 0.1", "load death3", "run 31");
@@ -25,7 +25,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J23_real_store_makes_one_kept_controller_and_buys_nothing_unpaid()
+    public void real_store_makes_one_kept_controller_and_buys_nothing_unpaid()
     {
         Start("realStore", "Total Money 5");
         Do("run 0.6");
@@ -47,7 +47,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J24_a_paid_purchase_gives_its_reward()
+    public void a_paid_purchase_gives_its_reward()
     {
         Start("realStore", "Total Money 5");
         Do("run 0.1");
@@ -63,7 +63,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J25_share_video_posts_only_when_logged_in()
+    public void share_video_posts_only_when_logged_in()
     {
         Start("game", "death2 1");
         Do("run 0.1", "put Kris 0 -7", "run 0.1");
